@@ -66,9 +66,8 @@ namespace ME3_CZ_Installer
                     // Climb from the chosen executable's folder until one of its subfolders
                     // contains "BIOGame" (case-insensitive). For example, picking
                     // C:\G\Binaries\Win32\MassEffect3.exe climbs to C:\G if C:\G holds BIOGame. If
-                    // the drive root is reached, the loop stops and the root is kept.
-                    while (Path.GetPathRoot(installPath) != installPath &&
-                        Directory.GetDirectories(installPath).FirstOrDefault(x => x.IndexOf("BIOGame", StringComparison.OrdinalIgnoreCase) != -1) == null)
+                    // the drive root holds none either, the installation is reported as damaged.
+                    while (Directory.GetDirectories(installPath).FirstOrDefault(x => x.IndexOf("BIOGame", StringComparison.OrdinalIgnoreCase) != -1) == null)
                     {
                         var oneDirectoryUp = Path.GetFullPath(Path.Combine(installPath, @"..\"));
                         // If going up no longer changes the path, there is nowhere left to climb.
