@@ -47,6 +47,28 @@ namespace ME3_CZ_Installer.Tests
         }
 
         [Fact]
+        public void Start_ChosenExeWithNoGameFolderAbove_ReportsDamagedInstallWithExitCode1()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            File.WriteAllBytes(Path.Combine(folder, "MassEffect3.exe"), new byte[0]);
+            var installer = new ProcessStartInfo("mono", Path.Combine(Helper.GetApplicationPath(), "ME3_CZ_Installer.exe")) { UseShellExecute = false };
+            installer.EnvironmentVariables["MONO_IOMAP"] = "all";
+            installer.EnvironmentVariables["MONO_REGISTRY_PATH"] = folder;
+            using (var process = Process.Start(installer))
+            {
+                // Not found message, file dialog, then the damaged install message.
+                var answer = Process.Start("sh", string.Format("-c \"id=$(xdotool search --sync --name '^Mass Effect 3 CZ$' | head -1); sleep 1; xdotool key --window $id Return; " +
+                    "id=$(xdotool search --sync --name '^Vyberte cestu' | head -1); sleep 1; eval $(xdotool getwindowgeometry --shell $id); xdotool mousemove --window $id $((WIDTH / 2)) $((HEIGHT - 49)) click 1 type {0}/MassEffect3.exe; xdotool key Return; " +
+                    "sleep 2; id=$(xdotool search --sync --name '^Mass Effect 3 CZ$' | head -1); xdotool key --window $id Return\"", folder));
+                answer.WaitForExit(60000);
+
+                Assert.True(process.WaitForExit(10000));
+                Assert.Equal(1, process.ExitCode);
+            }
+        }
+
+        [Fact]
         public void Install_WritesBaseGameAndPackTalkFiles()
         {
             var game = RegisterGame();
