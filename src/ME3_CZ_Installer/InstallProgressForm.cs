@@ -15,11 +15,11 @@ namespace ME3_CZ_Installer
         private ProgressBar prgOverallInstallProgress;
         private Label lblTaskName;
         private ProgressBar prgTaskInstallProgress;
+        private InstallGroup group;
         /// <summary>
         /// Holds the exception reported from the worker so ShowInstallProgress can rethrow it on
         /// the calling thread.
         /// </summary>
-        private InstallGroup group;
         private Exception exception;
         /// <summary>
         /// Count of finished tasks taken when each task starts, used to turn in-task percent into
@@ -145,10 +145,10 @@ namespace ME3_CZ_Installer
             // stays 0 and the check always passes.
             foreach (var task in this.group.Tasks)
             {
-                var task2 = task as DLCTalkFileReplaceTask;
-                if (task2 != null)
+                var dlcTask = task as DLCTalkFileReplaceTask;
+                if (dlcTask != null)
                 {
-                    var filename = task2.SFXArchiveFilename;
+                    var filename = dlcTask.SFXArchiveFilename;
                     if (File.Exists(filename))
                     {
                         var fileLength = new FileInfo(filename).Length;
@@ -226,8 +226,7 @@ namespace ME3_CZ_Installer
             }
             else
             {
-                var progress = e.UserState as ProgressChangedEventArgs;
-                if (progress != null)
+                if (e.UserState is ProgressChangedEventArgs)
                 {
                     this.prgTaskInstallProgress.Value = e.ProgressPercentage;
                     // Clamped because ProgressBar.Value throws ArgumentOutOfRangeException when
@@ -236,9 +235,8 @@ namespace ME3_CZ_Installer
                 }
                 else
                 {
-                    var ex = e.UserState as Exception;
                     this.DialogResult = DialogResult.Abort;
-                    this.exception = ex;
+                    this.exception = e.UserState as Exception;
                     this.Close();
                 }
             }
