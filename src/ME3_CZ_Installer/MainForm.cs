@@ -33,7 +33,7 @@ namespace ME3_CZ_Installer
             installPath = GetInstallPath();
             InitializeComponent();
 
-            Text = string.Format("{0}", productName);
+            Text = productName;
 
             if (!CreateInstallGroups())
             {
